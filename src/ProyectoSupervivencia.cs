@@ -187,6 +187,7 @@ public class Survivalcontroller : UnityEngine.MonoBehaviour
     public void Update()
     {
         if ((currentHealth <= 0)) CharacterDeath();
+        if ((currentHealth >= maxHealth)) currentHealth = maxHealth;
         // Thirst drains 0.5 per second and hunger 0.25 per second, so from 100 they reach 0 after
         // 200 s and 400 s.
         if ((currentThirst >= 0)) currentThirst = (currentThirst - (UnityEngine.Time.deltaTime / 2));

@@ -143,7 +143,7 @@ public class GameTests
     public void PickupsGiveTheirNeedToThePlayerAndGo()
     {
         var pickups = new[] { Place<agua>(), Place<comida>(), Place<botiquin>() };
-        (survival.currentThirst, survival.currentHunger, survival.currentHealth) = (50, 50, 50);
+        (survival.currentThirst, survival.currentHunger, survival.currentHealth) = (50, 50, 90);
         Run(0.1F);
         var rock = new GameObject("rock").AddComponent<Collider>();
         foreach (var p in pickups) p.SendMessage("OnTriggerEnter", rock);
@@ -154,6 +154,7 @@ public class GameTests
         Assert.Equal((before.currentThirst + 10, before.currentHunger + 10, before.currentHealth + 20), (survival.currentThirst, survival.currentHunger, survival.currentHealth));
         Run(0.1F);
         Assert.All(pickups, p => Assert.DoesNotContain(p, Engine.scene));
+        Assert.Equal(100, survival.currentHealth);
     }
 
     [Fact]
@@ -183,7 +184,7 @@ public class GameTests
     public void DeathTrapTakes100HealthAndGoes()
     {
         var traps = new[] { Place<muerte>(), Place<muerte>() };
-        survival.currentHealth = 150;
+        (survival.maxHealth, survival.currentHealth) = (150, 150);
         Run(0.1F);
         traps[0].SendMessage("OnTriggerEnter", player);
         Assert.Equal(50, survival.currentHealth);
