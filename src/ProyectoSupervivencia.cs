@@ -11,8 +11,7 @@ public class disparador : UnityEngine.MonoBehaviour
     {
         if (UnityEngine.Input.GetButtonDown("Fire1"))
         {
-            UnityEngine.Rigidbody clone;
-            clone = (UnityEngine.Rigidbody)UnityEngine.Object.Instantiate(projectile, transform.position, transform.rotation);
+            UnityEngine.Rigidbody clone = (UnityEngine.Rigidbody)UnityEngine.Object.Instantiate(projectile, transform.position, transform.rotation);
             // The speed goes on local z and is turned into world space, so the shot follows the
             // spawner's facing.
             clone.velocity = transform.TransformDirection(new UnityEngine.Vector3(0, 0, speed));
@@ -39,10 +38,9 @@ public class Bullet : UnityEngine.MonoBehaviour
     public void Start() => UnityEngine.Object.Destroy(gameObject, nTime);
     public void OnCollisionEnter()
     {
-        UnityEngine.Transform choke = null;
         // The impact effect is spawned where the projectile was before the projectile is
         // destroyed.
-        choke = (UnityEngine.Transform)UnityEngine.Object.Instantiate(DisparoChoque, transform.position, transform.rotation);
+        UnityEngine.Object.Instantiate(DisparoChoque, transform.position, transform.rotation);
         UnityEngine.Object.Destroy(gameObject);
     }
 }
@@ -334,8 +332,7 @@ public class BulletHitEffect : UnityEngine.MonoBehaviour
         // Reacts only to triggers tagged "bala". It spawns the effect and removes this object.
         if ((other.tag == "bala"))
         {
-            UnityEngine.Transform explosion = null;
-            explosion = (UnityEngine.Transform)UnityEngine.Object.Instantiate(choke, transform.position, transform.rotation);
+            UnityEngine.Object.Instantiate(choke, transform.position, transform.rotation);
             UnityEngine.Object.Destroy(gameObject);
         }
     }
