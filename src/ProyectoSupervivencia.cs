@@ -89,7 +89,7 @@ public class Enemigopersecutor : UnityEngine.MonoBehaviour
     }
     public void Update()
     {
-        UnityEngine.CharacterController controller = (UnityEngine.CharacterController)GetComponent(typeof(UnityEngine.CharacterController));
+        UnityEngine.CharacterController controller = GetComponent<UnityEngine.CharacterController>();
         if ((Estado == 0))
         {
         }
@@ -233,7 +233,7 @@ public class agua : UnityEngine.MonoBehaviour
     /// <summary>
     /// Needs an object named "First Person Controller" that carries Survivalcontroller.
     /// </summary>
-    public void Start() => survivalScript = ((Survivalcontroller)(UnityEngine.GameObject.Find("First Person Controller").GetComponent(typeof(Survivalcontroller))));
+    public void Start() => survivalScript = UnityEngine.GameObject.Find("First Person Controller").GetComponent<Survivalcontroller>();
     public void OnTriggerEnter(UnityEngine.Collider Col)
     {
         if ((Col.tag == "Player"))
@@ -248,7 +248,7 @@ public class agua : UnityEngine.MonoBehaviour
 public class botiquin : UnityEngine.MonoBehaviour
 {
     private Survivalcontroller survivalScript;
-    public void Start() => survivalScript = ((Survivalcontroller)(UnityEngine.GameObject.Find("First Person Controller").GetComponent(typeof(Survivalcontroller))));
+    public void Start() => survivalScript = UnityEngine.GameObject.Find("First Person Controller").GetComponent<Survivalcontroller>();
     public void OnTriggerEnter(UnityEngine.Collider Col)
     {
         if ((Col.tag == "Player"))
@@ -262,7 +262,7 @@ public class botiquin : UnityEngine.MonoBehaviour
 public class comida : UnityEngine.MonoBehaviour
 {
     private Survivalcontroller survivalScript;
-    public void Start() => survivalScript = ((Survivalcontroller)(UnityEngine.GameObject.Find("First Person Controller").GetComponent(typeof(Survivalcontroller))));
+    public void Start() => survivalScript = UnityEngine.GameObject.Find("First Person Controller").GetComponent<Survivalcontroller>();
     public void OnTriggerEnter(UnityEngine.Collider Col)
     {
         if ((Col.tag == "Player"))
@@ -311,7 +311,7 @@ public class dropspawner : UnityEngine.MonoBehaviour
 public class muerte : UnityEngine.MonoBehaviour
 {
     private Survivalcontroller survivalScript;
-    public void Start() => survivalScript = ((Survivalcontroller)(UnityEngine.GameObject.Find("First Person Controller").GetComponent(typeof(Survivalcontroller))));
+    public void Start() => survivalScript = UnityEngine.GameObject.Find("First Person Controller").GetComponent<Survivalcontroller>();
     public void OnTriggerEnter(UnityEngine.Collider Col)
     {
         if ((Col.tag == "Player"))
@@ -341,7 +341,7 @@ public class BulletHitEffect : UnityEngine.MonoBehaviour
 public class matazombis : UnityEngine.MonoBehaviour
 {
     private Survivalcontroller survivalScript;
-    public void Start() => survivalScript = ((Survivalcontroller)(UnityEngine.GameObject.Find("First Person Controller").GetComponent(typeof(Survivalcontroller))));
+    public void Start() => survivalScript = UnityEngine.GameObject.Find("First Person Controller").GetComponent<Survivalcontroller>();
     public void OnTriggerEnter(UnityEngine.Collider Col)
     {
         if ((Col.tag == "Player"))
@@ -355,7 +355,7 @@ public class matazombis : UnityEngine.MonoBehaviour
 public class matazombis1 : UnityEngine.MonoBehaviour
 {
     private Survivalcontroller survivalScript;
-    public void Start() => survivalScript = ((Survivalcontroller)(UnityEngine.GameObject.Find("First Person Controller").GetComponent(typeof(Survivalcontroller))));
+    public void Start() => survivalScript = UnityEngine.GameObject.Find("First Person Controller").GetComponent<Survivalcontroller>();
     public void OnTriggerEnter(UnityEngine.Collider Col)
     {
         if ((Col.tag == "Player"))
